@@ -36,6 +36,7 @@ public class CameraShake : MonoBehaviour {
 	
 	public void Shake(){
 		if(!shaking){
+			shaking = true;
 			// Records the current pose as the resting point to return to.
 			originPosition = transform.position;
 			originRotation = transform.rotation;

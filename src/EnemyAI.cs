@@ -47,7 +47,7 @@ public class EnemyAI : MonoBehaviour {
 		}
 	}
 	
-	public void takeDamage(int amount)
+	public void takeDamage(float amount)
 	{
 		curHealth -= amount;
 		if(curHealth <= 0)

@@ -22,8 +22,8 @@ public class Mine : MonoBehaviour {
 				}
 			}
 			
-			// Frees a turret slot in the Shop on the main camera once the mine is used.
-			Camera.main.gameObject.GetComponent<Shop>().amountOfTurrets--;
+			// Frees a mine slot in the Shop on the main camera once the mine is used.
+			Camera.main.gameObject.GetComponent<Shop>().amountOfMines--;
 			Destroy(gameObject);
 		}
 	}

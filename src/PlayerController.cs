@@ -255,6 +255,7 @@ public class PlayerController : MonoBehaviour
                 if (shieldHealth <= 0)
                 {
                     activateShield = false;
+                    shieldHealth = 100;
                     powerUpText.gameObject.GetComponent<UnityEngine.UI.Text>().text = string.Empty;
                 }
             }

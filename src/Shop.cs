@@ -208,8 +208,8 @@ public class Shop : MonoBehaviour {
        refillHealthButton.onClick.RemoveAllListeners();
        refillHealthButton.onClick.AddListener(() =>
        {
-           // The refill is allowed only below 100 health, a fixed number, not below maxHealth.
-           if (controller.curPoints >= 1000 && controller.curHealth < 100)
+           // The refill is allowed only below maxHealth.
+           if (controller.curPoints >= 1000 && controller.curHealth < controller.maxHealth)
            {
                controller.curPoints -= 1000;
                controller.curHealth = controller.maxHealth;

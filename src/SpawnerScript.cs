@@ -16,7 +16,7 @@ public class SpawnerScript : MonoBehaviour {
 	public int maxEnemiesAtATime = 10;
 	
 	private int enemiesSpawned;
-	private bool newWave;
+	private bool newWave = true;
 	
 	public GameObject[] enemyPrefabs;
 	public GameObject spawnsParent;

@@ -50,6 +50,7 @@ public class TurretAI : MonoBehaviour {
                     nextFire = Time.time + fireRate;
 
                     GameObject bullets = (GameObject)Instantiate(bullet, bulletSpawn.transform.position, Quaternion.identity);
+                    bullets.gameObject.GetComponent<Bullet>().damage = damage;
                     // The force is the raw offset to the target, not normalized, so bullets aimed
                     // at more distant enemies are pushed harder.
                     bullets.rigidbody2D.AddForce(diff * 100);
