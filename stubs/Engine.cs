@@ -96,7 +96,7 @@ namespace UnityEngine
     {
         public bool enabled = true;
 
-        internal bool isActiveAndEnabled => enabled && !destroyed && gameObject.activeInHierarchy;
+        internal bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -331,7 +331,7 @@ namespace UnityEngine
             Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += Time.fixedDeltaTime;
-            foreach (MonoBehaviour script in Scripts())
+            foreach (MonoBehaviour script in Active<MonoBehaviour>())
             {
                 if (!script.started && script.isActiveAndEnabled)
                 {
@@ -340,7 +340,7 @@ namespace UnityEngine
                 }
             }
             Physics2D.Step();
-            foreach (MonoBehaviour script in Scripts())
+            foreach (MonoBehaviour script in Active<MonoBehaviour>())
             {
                 if (script.started && script.isActiveAndEnabled)
                 {
@@ -382,8 +382,6 @@ namespace UnityEngine
 
         internal static IEnumerable<T> Active<T>() where T : Component =>
             objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
-
-        static IEnumerable<MonoBehaviour> Scripts() => Active<MonoBehaviour>();
 
         // Calls the named method of a script, private ones too; an int converts to a float parameter.
         // An error is reported and play goes on, as in Unity.
