@@ -49,11 +49,16 @@ public class EnemyAI : MonoBehaviour {
 	
 	public void takeDamage(float amount)
 	{
+		// An enemy already at 0 health dies this frame; a second hit in that frame changes nothing.
+		if(curHealth <= 0)
+		{
+			return;
+		}
 		curHealth -= amount;
 		if(curHealth <= 0)
 		{
 			player.gameObject.GetComponent<PlayerController>().AddPoints(75);
-			spawnManager.gameObject.GetComponent<SpawnerScript>().enemiesOnField = GameObject.FindGameObjectsWithTag("Enemy").Length;
+			spawnManager.gameObject.GetComponent<SpawnerScript>().enemiesOnField = GameObject.FindGameObjectsWithTag("Enemy").Length - 1;
 			spawnManager.gameObject.GetComponent<SpawnerScript>().enemiesLeft--;
 			
 			if(dropItem())

@@ -3,7 +3,7 @@ using UnityEngine;
 public class Grenade : MonoBehaviour {
 	
 	public GameObject explosion;
-	public int damage;
+	public float damage;
 	
 	void Start () {
 	

@@ -3,7 +3,7 @@ using UnityEngine;
 public class Mine : MonoBehaviour {
 	
 	public GameObject explosion;
-	public int damage;
+	public float damage;
 	
 	void OnTriggerEnter2D(Collider2D coll) {
 		if (coll.gameObject.tag == "Enemy")

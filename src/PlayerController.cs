@@ -130,9 +130,7 @@ public class PlayerController : MonoBehaviour
             Screen.showCursor = false;
 
             Vector3 difference1 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            // The player's position is scaled by speedModifier before it is subtracted, so the
-            // facing direction depends on speedModifier as well as on where the mouse is.
-            transform.rotation = Quaternion.LookRotation(Vector3.forward, difference1 - transform.position * speedModifier);
+            transform.rotation = Quaternion.LookRotation(Vector3.forward, difference1 - transform.position);
             Vector3 plane = Input.mousePosition;
             plane = Camera.main.ScreenToWorldPoint(plane);
             // Lerp is called with t = 2, but Vector2.Lerp clamps t to the range 0..1, so the
@@ -243,7 +241,7 @@ public class PlayerController : MonoBehaviour
 
     public void takeDamage(float amount)
     {
-        if (ActivateInvincibilty == false)
+        if (ActivateInvincibilty == false && curHealth > 0)
         {
             // Damage goes to the shield first. On the hit that empties the shield, the flag
             // clears, so the same hit also falls through to health below.

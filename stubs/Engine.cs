@@ -383,8 +383,8 @@ namespace UnityEngine
         internal static IEnumerable<T> Active<T>() where T : Component =>
             objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
 
-        // Calls the named method of a script, private ones too; an int converts to a float parameter.
-        // An error is reported and play goes on, as in Unity.
+        // Calls the named method of a script, private ones too. A value of another type than the
+        // parameter's (an int for a float too) is an error; it is reported and play goes on, as in Unity.
         internal static void Call(MonoBehaviour script, string name, object value = null)
         {
             MethodInfo method = script.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
@@ -396,7 +396,6 @@ namespace UnityEngine
             if (parameters.Length == 1)
             {
                 Type type = parameters[0].ParameterType;
-                value = value is int i && type == typeof(float) ? (float)i : value;
                 if (!type.IsInstanceOfType(value))
                 {
                     Say($"error: {script.GetType().Name}.{name} can't take {value?.GetType().Name ?? "no value"}");

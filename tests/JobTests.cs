@@ -188,9 +188,10 @@ public class JobTests
         GameObject second = Enemy(-4, 0);
         Run(0.02f);
         Kill(enemy);
+        Kill(enemy);
         Assert.Equal(1075, Find<PlayerController>().curPoints);
         Assert.Equal(left - 1, spawner.enemiesLeft);
-        Assert.Equal(2, spawner.enemiesOnField);
+        Assert.Equal(1, spawner.enemiesOnField);
         Assert.Contains("sound: hit", output.ToString());
         Find<PlayerController>().activateDoublePoints = true;
         Run(0.02f);
@@ -270,6 +271,7 @@ public class JobTests
         Assert.Equal(25, player.curHealth);
 
         player.ActivateInvincibilty = false;
+        player.takeDamage(30);
         player.takeDamage(30);
         Run(0.02f);
         Assert.True(player == null);
