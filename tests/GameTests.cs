@@ -9,8 +9,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/JOBS.md, then the rules they rest on, all through the scenes that play/ builds.
-public class JobTests
+// The game's features, then the rules they rest on, all through the scenes that play/ builds.
+public class GameTests
 {
     readonly StringWriter output = new StringWriter();
 
@@ -63,7 +63,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J1_IntroTypesALetterAPauseThenLoadsMainMenu()
+    public void IntroTypesALetterAPauseThenLoadsMainMenu()
     {
         Load("Intro");
         Text title = Find<TypeWriterText>().text;
@@ -79,7 +79,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J2_MainMenuSwitchesBetweenPlayAndTutorialAndLoadsEach()
+    public void MainMenuSwitchesBetweenPlayAndTutorialAndLoadsEach()
     {
         Load("MainMenu");
         Run(0.02f);
@@ -108,7 +108,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J3_HelpScreenReturnsToMainMenuOnAnyInput()
+    public void HelpScreenReturnsToMainMenuOnAnyInput()
     {
         Load("TutorialScene");
         Run(0.1f);
@@ -119,7 +119,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J4_PlayerFacesTheMouseAndShootsBulletsThatHurtEnemies()
+    public void PlayerFacesTheMouseAndShootsBulletsThatHurtEnemies()
     {
         Load("TestScene");
         Run(0.02f);
@@ -143,7 +143,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J5_GrenadesToggleAndDamageEveryEnemyNearTheHit()
+    public void GrenadesToggleAndDamageEveryEnemyNearTheHit()
     {
         Load("TestScene");
         Run(0.02f);
@@ -170,7 +170,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J6_EnemiesChaseHitAndDieWithPointsDropsAndShake()
+    public void EnemiesChaseHitAndDieWithPointsDropsAndShake()
     {
         Load("TestScene");
         Run(0.02f);
@@ -213,7 +213,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J7_WavesCountDownSpawnTheirQuotaAndFollowOnceCleared()
+    public void WavesCountDownSpawnTheirQuotaAndFollowOnceCleared()
     {
         Load("TestScene");
         Run(0.02f);
@@ -231,7 +231,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J8_PickupsStartAPowerUpThatExpiresAndVanishUncollected()
+    public void PickupsStartAPowerUpThatExpiresAndVanishUncollected()
     {
         Load("TestScene");
         Run(0.02f);
@@ -254,7 +254,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J9_HealthLabelInvincibilityAndDeathWithStats()
+    public void HealthLabelInvincibilityAndDeathWithStats()
     {
         Load("TestScene");
         Run(0.02f);
@@ -284,7 +284,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_DeathScreenContinueReturnsToMainMenu()
+    public void DeathScreenContinueReturnsToMainMenu()
     {
         Load("TestScene");
         Run(0.02f);
@@ -296,7 +296,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_ShopPausesFlipsPagesAndSells()
+    public void ShopPausesFlipsPagesAndSells()
     {
         Load("TestScene");
         Run(0.02f);
@@ -343,7 +343,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_TurretsShootEnemiesInRangeUntilEmpty()
+    public void TurretsShootEnemiesInRangeUntilEmpty()
     {
         Load("TestScene");
         Run(0.02f);
@@ -360,7 +360,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_MinesDamageEnemiesNearbyAndFreeTheirSlot()
+    public void MinesDamageEnemiesNearbyAndFreeTheirSlot()
     {
         Load("TestScene");
         Run(0.02f);
@@ -373,7 +373,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_BackdropCirclesTurnAndColoursBlend()
+    public void BackdropCirclesTurnAndColoursBlend()
     {
         Load("TestScene");
         Run(0.2f);
@@ -397,7 +397,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_MusicStartsARandomClipWheneverNothingPlays()
+    public void MusicStartsARandomClipWheneverNothingPlays()
     {
         Load("TestScene");
         Run(0.02f);
