@@ -129,13 +129,11 @@ public class PlayerController : MonoBehaviour
             }
             Screen.showCursor = false;
 
-            Vector3 difference1 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            transform.rotation = Quaternion.LookRotation(Vector3.forward, difference1 - transform.position);
-            Vector3 plane = Input.mousePosition;
-            plane = Camera.main.ScreenToWorldPoint(plane);
+            Vector3 mouseWorldPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            transform.rotation = Quaternion.LookRotation(Vector3.forward, mouseWorldPoint - transform.position);
             // Lerp is called with t = 2, but Vector2.Lerp clamps t to the range 0..1, so the
             // crosshair sits exactly on the mouse's world point.
-            crosshair.transform.position = Vector2.Lerp(transform.position, plane, 2);
+            crosshair.transform.position = Vector2.Lerp(transform.position, mouseWorldPoint, 2);
 
             // GetButton lets the player hold the button down. The fire rate is limited by
             // nextFire, which is only advanced inside the two shot branches below.
@@ -148,11 +146,9 @@ public class PlayerController : MonoBehaviour
                 {
 
 
-                    GameObject bullet = null;
-
                     nextFire = Time.time + fireRate;
 
-                    bullet = (GameObject)Instantiate(bulletPrefab, bulletSpawn.transform.position, bulletSpawn.transform.rotation);
+                    GameObject bullet = (GameObject)Instantiate(bulletPrefab, bulletSpawn.transform.position, bulletSpawn.transform.rotation);
                     bullet.gameObject.GetComponent<Bullet>().damage = damage;
                     if (activateInstantKill == true)
                     {
@@ -160,38 +156,34 @@ public class PlayerController : MonoBehaviour
                         // Spread shot bullets never get this override.
                         bullet.gameObject.GetComponent<Bullet>().damage = 1000000;
                     }
-                    Vector3 difference = Camera.main.WorldToScreenPoint(bullet.transform.position);
+                    Vector3 bulletScreenPoint = Camera.main.WorldToScreenPoint(bullet.transform.position);
 
-                    Vector3 mousePos = (Input.mousePosition - difference).normalized;
-                    bullet.rigidbody2D.AddForce(mousePos * 100);
+                    Vector3 direction = (Input.mousePosition - bulletScreenPoint).normalized;
+                    bullet.rigidbody2D.AddForce(direction * 100);
 
                     Destroy(bullet.gameObject, 3);
                 }
 
                 if (activateSpreadShot == true)
                 {
-                    GameObject bullet = null;
-                    GameObject bullet2 = null;
-                    GameObject bullet3 = null;
-
                     nextFire = Time.time + fireRate;
 
-                    bullet = (GameObject)Instantiate(bulletPrefab, bulletSpawn.transform.position, bulletSpawn.transform.rotation);
-                    bullet2 = (GameObject)Instantiate(bulletPrefab, bulletSpawn.transform.position, bulletSpawn.transform.rotation);
-                    bullet3 = (GameObject)Instantiate(bulletPrefab, bulletSpawn.transform.position, bulletSpawn.transform.rotation);
+                    GameObject bullet = (GameObject)Instantiate(bulletPrefab, bulletSpawn.transform.position, bulletSpawn.transform.rotation);
+                    GameObject bullet2 = (GameObject)Instantiate(bulletPrefab, bulletSpawn.transform.position, bulletSpawn.transform.rotation);
+                    GameObject bullet3 = (GameObject)Instantiate(bulletPrefab, bulletSpawn.transform.position, bulletSpawn.transform.rotation);
                     bullet.gameObject.GetComponent<Bullet>().damage = damage;
                     bullet2.gameObject.GetComponent<Bullet>().damage = damage;
                     bullet3.gameObject.GetComponent<Bullet>().damage = damage;
 
-                    Vector3 difference = Camera.main.WorldToScreenPoint(bullet.transform.position);
+                    Vector3 bulletScreenPoint = Camera.main.WorldToScreenPoint(bullet.transform.position);
 
-                    Vector3 mousePos = (Input.mousePosition - difference).normalized;
+                    Vector3 direction = (Input.mousePosition - bulletScreenPoint).normalized;
                     // All three bullets share one aim direction. Only a fixed vertical offset of
                     // -10, 0 or +10 in force separates them, so the spread is world-vertical and
                     // does not depend on the aim angle.
-                    bullet.rigidbody2D.AddForce(mousePos * 100 + new Vector3(0, -10, 0));
-                    bullet2.rigidbody2D.AddForce(mousePos * 100 + new Vector3(0, 0, 0));
-                    bullet3.rigidbody2D.AddForce(mousePos * 100 + new Vector3(0, 10, 0));
+                    bullet.rigidbody2D.AddForce(direction * 100 + new Vector3(0, -10, 0));
+                    bullet2.rigidbody2D.AddForce(direction * 100 + new Vector3(0, 0, 0));
+                    bullet3.rigidbody2D.AddForce(direction * 100 + new Vector3(0, 10, 0));
 
                     Destroy(bullet.gameObject, 3);
                     Destroy(bullet2.gameObject, 3);
@@ -210,16 +202,14 @@ public class PlayerController : MonoBehaviour
                     // refreshed on this frame.
                     return;
                 }
-                GameObject grenade = null;
+                GameObject grenade = (GameObject)Instantiate(grenadePrefab, bulletSpawn.transform.position, Quaternion.identity);
 
-                grenade = (GameObject)Instantiate(grenadePrefab, bulletSpawn.transform.position, Quaternion.identity);
+                Vector3 grenadeScreenPoint = Camera.main.WorldToScreenPoint(grenade.transform.position);
 
-                Vector3 difference = Camera.main.WorldToScreenPoint(grenade.transform.position);
-
-                Vector3 mousePos = (Input.mousePosition - difference).normalized;
+                Vector3 direction = (Input.mousePosition - grenadeScreenPoint).normalized;
                 // Grenades get 40 units of force against 100 for bullets, and they are removed
                 // after 2 seconds.
-                grenade.rigidbody2D.AddForce(mousePos * 40);
+                grenade.rigidbody2D.AddForce(direction * 40);
 
                 Destroy(grenade.gameObject, 2);
 
