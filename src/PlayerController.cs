@@ -244,7 +244,7 @@ public class PlayerController : MonoBehaviour
                 {
                     activateShield = false;
                     shieldHealth = 100;
-                    powerUpText.gameObject.GetComponent<UnityEngine.UI.Text>().text = string.Empty;
+                    powerUpText.text = string.Empty;
                 }
             }
             if (activateShield == false)
@@ -266,8 +266,8 @@ public class PlayerController : MonoBehaviour
                     healthText.color = Color.red;
                 }
 
-                GameObject explosions = (GameObject)Instantiate(explosion, transform.position, Quaternion.identity);
-                Destroy(explosions.gameObject, 0.3f);
+                GameObject expl = (GameObject)Instantiate(explosion, transform.position, Quaternion.identity);
+                Destroy(expl.gameObject, 0.3f);
                 Time.timeScale = 0;
                 Screen.showCursor = true;
                 deathScreen.gameObject.SetActive(true);
@@ -329,19 +329,19 @@ public class PlayerController : MonoBehaviour
         {
             if (activateDoublePoints == true)
             {
-                powerUpText.gameObject.GetComponent<UnityEngine.UI.Text>().text = string.Empty;
+                powerUpText.text = string.Empty;
                 powerUpsPickedUp++;
                 activateDoublePoints = false;
             }
             if (activateInstantKill == true)
             {
-                powerUpText.gameObject.GetComponent<UnityEngine.UI.Text>().text = string.Empty;
+                powerUpText.text = string.Empty;
                 powerUpsPickedUp++;
                 activateInstantKill = false;
             }
             if (ActivateInvincibilty == true)
             {
-                powerUpText.gameObject.GetComponent<UnityEngine.UI.Text>().text = string.Empty;
+                powerUpText.text = string.Empty;
                 powerUpsPickedUp++;
                 ActivateInvincibilty = false;
             }
