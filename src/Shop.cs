@@ -136,8 +136,8 @@ public class Shop : MonoBehaviour {
             if (controller.curPoints >= 1000 && amountOfTurrets < 10)
             {
                 controller.curPoints -= 1000;
-                GameObject turretss = (GameObject)Instantiate(turretPrefab);
-                curDraggedObject = turretss;
+                GameObject newTurret = (GameObject)Instantiate(turretPrefab);
+                curDraggedObject = newTurret;
                 dragging = true;
                 amountOfTurrets++;
             }

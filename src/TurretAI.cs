@@ -30,14 +30,14 @@ public class TurretAI : MonoBehaviour {
         }
 	}
 
-    void OnTriggerStay2D(Collider2D colll)
+    void OnTriggerStay2D(Collider2D coll)
     {
-        if (colll.gameObject.tag == "Enemy")
+        if (coll.gameObject.tag == "Enemy")
         {
 
-            if (colll.gameObject != null)
+            if (coll.gameObject != null)
             {
-                Vector3 diff = colll.gameObject.transform.position - transform.position;
+                Vector3 diff = coll.gameObject.transform.position - transform.position;
                 float rot_z = Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg;
 
                 Quaternion rotation = Quaternion.AngleAxis(rot_z, Vector3.forward);
@@ -49,13 +49,13 @@ public class TurretAI : MonoBehaviour {
                 {
                     nextFire = Time.time + fireRate;
 
-                    GameObject bullets = (GameObject)Instantiate(bullet, bulletSpawn.transform.position, Quaternion.identity);
-                    bullets.gameObject.GetComponent<Bullet>().damage = damage;
+                    GameObject newBullet = (GameObject)Instantiate(bullet, bulletSpawn.transform.position, Quaternion.identity);
+                    newBullet.gameObject.GetComponent<Bullet>().damage = damage;
                     // The force is the raw offset to the target, not normalized, so bullets aimed
                     // at more distant enemies are pushed harder.
-                    bullets.rigidbody2D.AddForce(diff * 100);
+                    newBullet.rigidbody2D.AddForce(diff * 100);
 
-                    Destroy(bullets.gameObject, 3);
+                    Destroy(newBullet.gameObject, 3);
 
                     ammo--;
                 }
