@@ -75,11 +75,11 @@ public class EnemyAI : MonoBehaviour {
 	
 	public bool dropItem()
 	{
-		// Random.Range with ints excludes the upper bound, so a runs 1 to 9 and an item drops on a
+		// Random.Range with ints excludes the upper bound, so roll runs 1 to 9 and an item drops on a
 		// 1 in 9 chance.
-		int a = Random.Range(1,10);
+		int roll = Random.Range(1,10);
 		
-		if(a == 2)
+		if(roll == 2)
 		{
 			return true;
 		}

@@ -12,7 +12,7 @@ public class SpawnerScript : MonoBehaviour {
 	public int enemiesLeft;
 	public int addPerWave = 2;
 	private int timeTillWaveStarts = 5;
-	private int tempTime = 5;
+	private int countdown = 5;
 	public int maxEnemiesAtATime = 10;
 	
 	private int enemiesSpawned;
@@ -50,11 +50,11 @@ public class SpawnerScript : MonoBehaviour {
 	
 	void startDecrease()
 	{
-		if(tempTime > 0)
+		if(countdown > 0)
 		{
-			tempTime--;
+			countdown--;
 			
-			inBetweenWaveText.text = tempTime.ToString();
+			inBetweenWaveText.text = countdown.ToString();
 		}
 	}
 	
@@ -77,7 +77,7 @@ public class SpawnerScript : MonoBehaviour {
 		Invoke("StartWave", timeTillWaveStarts);
 		// Countdown restarts at the same delay as StartWave, so it reaches zero as the wave
 		// begins.
-		tempTime = timeTillWaveStarts;
+		countdown = timeTillWaveStarts;
 		wavesTillBossWave--;
 		wavesTillNextEnemyIncrease--;
 		bossMade = false;
@@ -125,14 +125,14 @@ public class SpawnerScript : MonoBehaviour {
 			EndWave();
 		}
 		
-		if(tempTime <= 0)
+		if(countdown <= 0)
 		{
 			inBetweenWaveText.enabled = false;
 		}
-		else if (tempTime > 0)
+		else if (countdown > 0)
 		{
 			inBetweenWaveText.enabled = true;
-			inBetweenWaveText.text = tempTime.ToString();	
+			inBetweenWaveText.text = countdown.ToString();	
 		}
 		
 		curWaveText.text = "Wave: " + curWave.ToString();
